@@ -76,7 +76,7 @@ namespace SolneLia.Web.Site
 				Conn.Open();
 
 				// id is an int, so the concatenated text can only hold digits and a sign.
-				String Sql = "select * from Site_ArticleCategory where pk_Category=" + id;
+				string Sql = "select * from Site_ArticleCategory where pk_Category=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 
 				OleDbDataReader Odr = Cmd.ExecuteReader();
@@ -109,7 +109,7 @@ namespace SolneLia.Web.Site
 
 				// OleDb binds by position, so parameters must be added in the order of the column
 				// list.
-				String Sql = "insert into Site_ArticleCategory(Name,CategoryText,Counts,IndexID,SortID,Visible) values (@Name,@CategoryText,@Counts,@IndexID,@SortID,@Visible)";
+				string Sql = "insert into Site_ArticleCategory(Name,CategoryText,Counts,IndexID,SortID,Visible) values (@Name,@CategoryText,@Counts,@IndexID,@SortID,@Visible)";
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@Name",OleDbType.VarChar,50));
 				Cmd.Parameters["@Name"].Value = _Name;
@@ -147,7 +147,7 @@ namespace SolneLia.Web.Site
 
 				// Counts, IndexID and SortID are not touched here. SortID changes through
 				// SetSortID, and Counts through SetCounts.
-				String Sql = "update Site_ArticleCategory set Name=@Name,CategoryText=@CategoryText,Visible=@Visible where pk_Category=" + id;
+				string Sql = "update Site_ArticleCategory set Name=@Name,CategoryText=@CategoryText,Visible=@Visible where pk_Category=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@Name",OleDbType.VarChar,50));
 				Cmd.Parameters["@Name"].Value = _Name;
@@ -181,7 +181,7 @@ namespace SolneLia.Web.Site
 			{
 				Conn.Open();
 
-				String Sql = "update Site_ArticleCategory set SortID=@SortID where pk_Category=" + id;
+				string Sql = "update Site_ArticleCategory set SortID=@SortID where pk_Category=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@SortID",OleDbType.Integer));
 				Cmd.Parameters["@SortID"].Value = sortID;
@@ -223,7 +223,7 @@ namespace SolneLia.Web.Site
 			{
 				Conn.Open();
 
-				String Sql = "update Site_ArticleCategory set Counts=@Counts where pk_Category=" + id;
+				string Sql = "update Site_ArticleCategory set Counts=@Counts where pk_Category=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@Counts",OleDbType.Integer));
 				Cmd.Parameters["@Counts"].Value = count;

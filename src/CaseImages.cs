@@ -107,7 +107,7 @@ namespace SolneLia.Web.Site
             try
             {
                 Conn.Open();
-                String sSQL = "select * from Site_CaseImages where IsMain=False and fk_Case=@fk_Case order by SortID desc";
+                string sSQL = "select * from Site_CaseImages where IsMain=False and fk_Case=@fk_Case order by SortID desc";
                 System.Data.OleDb.OleDbDataAdapter myDA = new System.Data.OleDb.OleDbDataAdapter(sSQL, Conn);
                 myDA.SelectCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@fk_Case", System.Data.OleDb.OleDbType.Integer));
                 // The string is converted to the Integer parameter type only when the command
@@ -130,14 +130,14 @@ namespace SolneLia.Web.Site
         /// is none. There is no catch here, so database errors reach the caller. There is no ORDER
         /// BY, so if several rows are marked main, whichever the reader returns first wins.
         /// </summary>
-        public static String GetMainImage(string sID)
+        public static string GetMainImage(string sID)
         {
             System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection(Connection.ConnString());
 
             try
             {
                 Conn.Open();
-                String sSQL = "select * from Site_CaseImages where IsMain=True and fk_Case=@fk_Case";
+                string sSQL = "select * from Site_CaseImages where IsMain=True and fk_Case=@fk_Case";
                 System.Data.OleDb.OleDbCommand Cmd = new System.Data.OleDb.OleDbCommand(sSQL, Conn);
                 Cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@fk_Case", System.Data.OleDb.OleDbType.Integer));
                 Cmd.Parameters["@fk_Case"].Value = sID;
@@ -164,7 +164,7 @@ namespace SolneLia.Web.Site
             System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection(Connection.ConnString());
 
             // Setup the SQL Statement
-            String sSQL = "select * from Site_CaseImages where fk_Case=@fk_Case order by SortID asc";
+            string sSQL = "select * from Site_CaseImages where fk_Case=@fk_Case order by SortID asc";
 
             // Setup the Command Object
             System.Data.OleDb.OleDbCommand Cmd = new System.Data.OleDb.OleDbCommand(sSQL, Conn);
@@ -225,7 +225,7 @@ namespace SolneLia.Web.Site
             System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection(Connection.ConnString());
 
             // Setup the SQL Statement
-            String sSQL = "select * from Site_CaseImages where pk_CaseImages=" + id;
+            string sSQL = "select * from Site_CaseImages where pk_CaseImages=" + id;
 
             // Setup the Command Object
             System.Data.OleDb.OleDbCommand Cmd = new System.Data.OleDb.OleDbCommand(sSQL, Conn);
@@ -277,7 +277,7 @@ namespace SolneLia.Web.Site
                 Conn.Open();
 
                 // Setup the SQL Statement
-                String sSQL = "insert into Site_CaseImages(fk_Case,FilePath,FileName,FileType,Description,";
+                string sSQL = "insert into Site_CaseImages(fk_Case,FilePath,FileName,FileType,Description,";
                 sSQL += "FileSize,CreateDate,fk_Category) ";
                 // Parameters bind by position, so the Add calls below must follow this order.
                 // SortID and IsMain are not inserted; a new picture takes the column defaults and
@@ -345,7 +345,7 @@ namespace SolneLia.Web.Site
                 Conn.Open();
 
                 // Setup the SQL Statement
-                String sSQL = "update Site_CaseImages set Description=@Description where pk_CaseImages=" + id;
+                string sSQL = "update Site_CaseImages set Description=@Description where pk_CaseImages=" + id;
 
                 // Setup the Command Object
                 System.Data.OleDb.OleDbCommand Cmd = new System.Data.OleDb.OleDbCommand(sSQL, Conn);
@@ -377,14 +377,14 @@ namespace SolneLia.Web.Site
                 Conn.Open();
 
                 // Setup the SQL Statement
-                String sSQL1 = "update Site_CaseImages set IsMain=False where fk_Case=" + fkID;
+                string sSQL1 = "update Site_CaseImages set IsMain=False where fk_Case=" + fkID;
 
                 // Setup the Command Object
                 System.Data.OleDb.OleDbCommand Cmd1 = new System.Data.OleDb.OleDbCommand(sSQL1, Conn);
                 Cmd1.ExecuteNonQuery();
 
                 // Setup the SQL Statement
-                String sSQL2 = "update Site_CaseImages set IsMain=@IsMain where pk_CaseImages=" + id;
+                string sSQL2 = "update Site_CaseImages set IsMain=@IsMain where pk_CaseImages=" + id;
 
                 // Setup the Command Object
                 System.Data.OleDb.OleDbCommand Cmd2 = new System.Data.OleDb.OleDbCommand(sSQL2, Conn);
@@ -432,7 +432,7 @@ namespace SolneLia.Web.Site
                 Conn.Open();
 
                 // Setup the SQL Statement
-                String sSQL = "update Site_CaseImages set SortID=@SortID where pk_CaseImages=" + id;
+                string sSQL = "update Site_CaseImages set SortID=@SortID where pk_CaseImages=" + id;
 
                 // Setup the Command Object
                 System.Data.OleDb.OleDbCommand Cmd = new System.Data.OleDb.OleDbCommand(sSQL, Conn);

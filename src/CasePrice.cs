@@ -22,9 +22,9 @@ namespace SolneLia.Web.Site
         // Define all the fields (member variables)
         int _pk_Price;
         int _fk_Case;
-        String _Name;
+        string _Name;
         double _Price;
-        String _Description;
+        string _Description;
         bool _IsMain;
 
         // Define all the properties
@@ -40,7 +40,7 @@ namespace SolneLia.Web.Site
             set { _fk_Case = value; }
         }
 
-        public String Name
+        public string Name
         {
             get { return _Name; }
             set { _Name = value; }
@@ -52,7 +52,7 @@ namespace SolneLia.Web.Site
             set { _Price = value; }
         }
 
-        public String Description
+        public string Description
         {
             get { return _Description; }
             set { _Description = value; }
@@ -75,7 +75,7 @@ namespace SolneLia.Web.Site
             try
             {
                 Conn.Open();
-                String sSQL = "select * from Site_CasePrice where fk_Case=" + id;
+                string sSQL = "select * from Site_CasePrice where fk_Case=" + id;
                 System.Data.OleDb.OleDbDataAdapter myDA = new System.Data.OleDb.OleDbDataAdapter(sSQL, Conn);
                 myDA.Fill(RWDS, "Site_CasePrice");
             }
@@ -102,7 +102,7 @@ namespace SolneLia.Web.Site
             System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection(Connection.ConnString());
 
             // Setup the SQL Statement
-            String sSQL = "select * from Site_CasePrice where pk_Price=" + id;
+            string sSQL = "select * from Site_CasePrice where pk_Price=" + id;
 
             // Setup the Command Object
             System.Data.OleDb.OleDbCommand Cmd = new System.Data.OleDb.OleDbCommand(sSQL, Conn);
@@ -151,7 +151,7 @@ namespace SolneLia.Web.Site
                 Conn.Open();
 
                 // Setup the SQL Statement
-                String sSQL = "insert into Site_CasePrice(fk_Case,Name,Price,Description) ";
+                string sSQL = "insert into Site_CasePrice(fk_Case,Name,Price,Description) ";
                 // OLE DB binds parameters by position, not by name, so the Add calls must follow
                 // the order of the placeholders here. IsMain is not inserted, so a new row takes
                 // the column default and becomes main only through SetMain.
@@ -205,7 +205,7 @@ namespace SolneLia.Web.Site
                 Conn.Open();
 
                 // Setup the SQL Statement
-                String sSQL = "update Site_CasePrice set Name=@Name,Price=@Price,Description=@Description where pk_Price=" + id;
+                string sSQL = "update Site_CasePrice set Name=@Name,Price=@Price,Description=@Description where pk_Price=" + id;
 
                 // Setup the Command Object
                 System.Data.OleDb.OleDbCommand Cmd = new System.Data.OleDb.OleDbCommand(sSQL, Conn);
@@ -243,14 +243,14 @@ namespace SolneLia.Web.Site
                 Conn.Open();
 
                 // Setup the SQL Statement
-                String sSQL1 = "update Site_CasePrice set IsMain=False where fk_Case=" + fkID;
+                string sSQL1 = "update Site_CasePrice set IsMain=False where fk_Case=" + fkID;
 
                 // Setup the Command Object
                 System.Data.OleDb.OleDbCommand Cmd1 = new System.Data.OleDb.OleDbCommand(sSQL1, Conn);
                 Cmd1.ExecuteNonQuery();
 
                 // Setup the SQL Statement
-                String sSQL2 = "update Site_CasePrice set IsMain=@IsMain where pk_Price=" + id;
+                string sSQL2 = "update Site_CasePrice set IsMain=@IsMain where pk_Price=" + id;
 
                 // Setup the Command Object
                 System.Data.OleDb.OleDbCommand Cmd2 = new System.Data.OleDb.OleDbCommand(sSQL2, Conn);

@@ -74,7 +74,7 @@ namespace SolneLia.Web.Site
 			{
 				Conn.Open();
 
-				String Sql = "select * from Site_Feed where pk_Feed=@pk_Feed";
+				string Sql = "select * from Site_Feed where pk_Feed=@pk_Feed";
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				// OleDb binds parameters by position, not by name, so each Add must follow the
 				// order of the placeholders in the SQL text.
@@ -115,7 +115,7 @@ namespace SolneLia.Web.Site
 				// There is no ORDER BY, so if several rows have IsMain set, which one is returned
 				// is not fixed. When none is marked, the method returns false and leaves the
 				// fields as they were.
-				String Sql = "select * from Site_Feed where IsMain=True";
+				string Sql = "select * from Site_Feed where IsMain=True";
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 
 				OleDbDataReader Odr = Cmd.ExecuteReader();
@@ -149,7 +149,7 @@ namespace SolneLia.Web.Site
 
 				// IsMain is not in the column list, so a new feed gets the column default. It
 				// never becomes the main feed through this method.
-				String Sql = "insert into Site_Feed(RssFileName,RssVersion,RssTitle,RssLink,RssDescription,fk_Category) values (@RssFileName,@RssVersion,@RssTitle,@RssLink,@RssDescription,@fk_Category)";
+				string Sql = "insert into Site_Feed(RssFileName,RssVersion,RssTitle,RssLink,RssDescription,fk_Category) values (@RssFileName,@RssVersion,@RssTitle,@RssLink,@RssDescription,@fk_Category)";
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@RssFileName",OleDbType.VarChar,50));
 				Cmd.Parameters["@RssFileName"].Value = _RssFileName;
@@ -187,7 +187,7 @@ namespace SolneLia.Web.Site
 				Conn.Open();
 
 				// IsMain and fk_Category are not written here. Only the five text fields change.
-				String Sql = "update Site_Feed set RssFileName=@RssFileName,RssVersion=@RssVersion,RssTitle=@RssTitle,RssLink=@RssLink,RssDescription=@RssDescription where pk_Feed=" + id;
+				string Sql = "update Site_Feed set RssFileName=@RssFileName,RssVersion=@RssVersion,RssTitle=@RssTitle,RssLink=@RssLink,RssDescription=@RssDescription where pk_Feed=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@RssFileName",OleDbType.VarChar,50));
 				Cmd.Parameters["@RssFileName"].Value = _RssFileName;

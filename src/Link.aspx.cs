@@ -135,7 +135,7 @@ namespace SolneLia.Web.Site
 			{
 				Conn.Open();
 
-				String Sql = "select * from Site_Link where pk_Link=@pk_Link";
+				string Sql = "select * from Site_Link where pk_Link=@pk_Link";
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@pk_Link",OleDbType.Integer));
 				Cmd.Parameters["@pk_Link"].Value = id;
@@ -173,7 +173,7 @@ namespace SolneLia.Web.Site
 
 				// SortID is not inserted, and the CreateDate property is ignored. The row is
 				// stamped with the server's current time.
-				String Sql = "insert into Site_Link(LinkType,LinkText,LinkUrl,CreateBy,CreateDate,ImagePath,Visible) values (@LinkType,@LinkText,@LinkUrl,@CreateBy,@CreateDate,@ImagePath,@Visible)";
+				string Sql = "insert into Site_Link(LinkType,LinkText,LinkUrl,CreateBy,CreateDate,ImagePath,Visible) values (@LinkType,@LinkText,@LinkUrl,@CreateBy,@CreateDate,@ImagePath,@Visible)";
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@LinkType",OleDbType.Integer));
 				Cmd.Parameters["@LinkType"].Value = _LinkType;
@@ -211,7 +211,7 @@ namespace SolneLia.Web.Site
 				Conn.Open();
 
 				// LinkType, SortID, CreateBy and CreateDate are left as stored.
-				String Sql = "update Site_Link set LinkText=@LinkText,LinkUrl=@LinkUrl,ImagePath=@ImagePath,Visible=@Visible where pk_Link=" + id;
+				string Sql = "update Site_Link set LinkText=@LinkText,LinkUrl=@LinkUrl,ImagePath=@ImagePath,Visible=@Visible where pk_Link=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@LinkText",OleDbType.VarChar,50));
 				Cmd.Parameters["@LinkText"].Value = _LinkText;

@@ -93,7 +93,7 @@ namespace SolneLia.Web.Site
 				Conn.Open();
 
 				// id is an int, so only a number can reach the SQL text.
-				String Sql = "select * from Site_Notice where pk_Notice=" + id;
+				string Sql = "select * from Site_Notice where pk_Notice=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 
 				OleDbDataReader Odr = Cmd.ExecuteReader();
@@ -130,7 +130,7 @@ namespace SolneLia.Web.Site
 
 				// UpdateBy and UpdateDate are not inserted. They keep the column defaults until
 				// the first UpdateData.
-				String Sql = "insert into Site_Notice (NoticeType,SortID,NoticeTitle,NoticeContent,CreateBy,CreateDate,Issue) values (@NoticeType,@SortID,@NoticeTitle,@NoticeContent,@CreateBy,@CreateDate,@Issue)";
+				string Sql = "insert into Site_Notice (NoticeType,SortID,NoticeTitle,NoticeContent,CreateBy,CreateDate,Issue) values (@NoticeType,@SortID,@NoticeTitle,@NoticeContent,@CreateBy,@CreateDate,@Issue)";
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				// Parameters are bound by position, so this order has to match the VALUES list.
 				Cmd.Parameters.Add(new OleDbParameter("@NoticeType",OleDbType.Integer));
@@ -176,7 +176,7 @@ namespace SolneLia.Web.Site
 
 				// NoticeType, SortID, CreateBy and CreateDate stay as stored. SortID changes only
 				// through SetSortID.
-				String Sql = "update Site_Notice set NoticeTitle=@NoticeTitle,NoticeContent=@NoticeContent,UpdateBy=@UpdateBy,UpdateDate=@UpdateDate,Issue=@Issue where pk_Notice=" + id;
+				string Sql = "update Site_Notice set NoticeTitle=@NoticeTitle,NoticeContent=@NoticeContent,UpdateBy=@UpdateBy,UpdateDate=@UpdateDate,Issue=@Issue where pk_Notice=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@NoticeTitle",OleDbType.VarChar,200));
 				Cmd.Parameters["@NoticeTitle"].Value = _NoticeTitle;
@@ -210,7 +210,7 @@ namespace SolneLia.Web.Site
 			{
 				Conn.Open();
 
-				String Sql = "update Site_Notice set SortID=@SortID where pk_Notice=" + id;
+				string Sql = "update Site_Notice set SortID=@SortID where pk_Notice=" + id;
 				OleDbCommand Cmd = new OleDbCommand(Sql,Conn);
 				Cmd.Parameters.Add(new OleDbParameter("@SortID",OleDbType.Integer));
 				Cmd.Parameters["@SortID"].Value = sortID;

@@ -420,9 +420,9 @@ namespace SolneLia.Web.Site
                 Command.Parameters["@UrlExtension"].Value = _UrlExtension;
                 // Both cache changes happen before ExecuteNonQuery runs. The URL extension is
                 // written straight into HttpRuntime.Cache under "SolneLia_UrlExtension". The
-                // counter entry is passed to SolneLia.String.RemoveCache.
+                // counter entry is passed to String.RemoveCache.
                 HttpRuntime.Cache["SolneLia_UrlExtension"] = _UrlExtension;
-                SolneLia.String.RemoveCache("SolneLia_SiteCounter");
+                String.RemoveCache("SolneLia_SiteCounter");
 
                 Command.ExecuteNonQuery();
 			}
@@ -537,9 +537,9 @@ namespace SolneLia.Web.Site
                 OleDbCommand Command = new OleDbCommand(strSql, Conn);
                 Command.Parameters.Add(new OleDbParameter("@SiteTheme", OleDbType.VarChar, 100));
                 Command.Parameters["@SiteTheme"].Value = siteTheme;
-                // The "SolneLia_SiteTheme" entry is passed to SolneLia.String.RemoveCache before
+                // The "SolneLia_SiteTheme" entry is passed to String.RemoveCache before
                 // the update runs.
-                SolneLia.String.RemoveCache("SolneLia_SiteTheme");
+                String.RemoveCache("SolneLia_SiteTheme");
 
                 Command.ExecuteNonQuery();
             }

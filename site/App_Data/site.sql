@@ -1,0 +1,372 @@
+-- Schema of the site database (SQLite dialect). The OleDb stand-in runs it when it creates
+-- App_Data/site.db. Yes/No columns hold -1 (Yes) and 0 (No), as in Access.
+
+CREATE TABLE Site_AD (
+  pk_AD INTEGER PRIMARY KEY AUTOINCREMENT,
+  ADType INTEGER DEFAULT 0,
+  ImageSize INTEGER DEFAULT 0,
+  ImageWidth INTEGER DEFAULT 0,
+  ImageHeight INTEGER DEFAULT 0,
+  ADTitle VARCHAR(50),
+  ADDescription VARCHAR(200),
+  ImagePath VARCHAR(50),
+  ImageType VARCHAR(50),
+  CreateDate DATETIME,
+  Visible YESNO DEFAULT 0,
+  Link VARCHAR(250),
+  SortID INTEGER DEFAULT 0
+);
+CREATE TABLE Site_Album (
+  pk_Album INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Category INTEGER DEFAULT 0,
+  FileSize INTEGER DEFAULT 0,
+  FileName VARCHAR(200),
+  FilePath VARCHAR(200),
+  Description VARCHAR(250),
+  CreateDate DATETIME,
+  CreateBy VARCHAR(50)
+);
+CREATE TABLE Site_AlbumCategory (
+  pk_Category INTEGER PRIMARY KEY AUTOINCREMENT,
+  Name VARCHAR(100),
+  SortID INTEGER DEFAULT 0,
+  Visible YESNO DEFAULT 0,
+  ImageUrl VARCHAR(200),
+  Remark VARCHAR(200)
+);
+CREATE TABLE Site_Article (
+  pk_Article INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Category INTEGER DEFAULT 0,
+  Tags VARCHAR(255),
+  Title VARCHAR(200),
+  SubTitle VARCHAR(250),
+  Visual VARCHAR(10),
+  Contents TEXT,
+  TitleImage VARCHAR(200),
+  CreateDate DATETIME,
+  Modified DATETIME,
+  CreateUserID INTEGER DEFAULT 0,
+  CreateUserName VARCHAR(20),
+  Issue YESNO DEFAULT 0,
+  Comment YESNO DEFAULT 0,
+  Clicks INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  Score INTEGER DEFAULT 0,
+  ScoreIn INTEGER DEFAULT 0,
+  Author VARCHAR(50),
+  Source VARCHAR(50),
+  IsPic YESNO DEFAULT 0
+);
+CREATE TABLE Site_ArticleCategory (
+  pk_Category INTEGER PRIMARY KEY AUTOINCREMENT,
+  Name VARCHAR(50),
+  CategoryText VARCHAR(50),
+  Counts INTEGER DEFAULT 0,
+  IndexID INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  Visible YESNO DEFAULT 0
+);
+CREATE TABLE Site_ArticleImages (
+  pk_ArticleImages INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Article INTEGER DEFAULT 0,
+  FilePath VARCHAR(200),
+  FileName VARCHAR(100),
+  FileType VARCHAR(50),
+  Description VARCHAR(200),
+  FileSize INTEGER DEFAULT 0,
+  CreateDate DATETIME,
+  SortID INTEGER DEFAULT 0,
+  fk_Category INTEGER DEFAULT 0,
+  IsMain YESNO DEFAULT 0
+);
+CREATE TABLE Site_ArticleTag (
+  pk_Tag INTEGER PRIMARY KEY AUTOINCREMENT,
+  Name VARCHAR(50)
+);
+CREATE TABLE Site_Case (
+  pk_Case INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Category INTEGER DEFAULT 0,
+  CaseName VARCHAR(100),
+  Location VARCHAR(50),
+  Description1 TEXT,
+  Description2 VARCHAR(200),
+  Description3 VARCHAR(200),
+  CreateDate DATETIME,
+  Modified DATETIME,
+  CreateUserID INTEGER DEFAULT 0,
+  CreateUserName VARCHAR(20),
+  Issue YESNO DEFAULT 0,
+  Comment YESNO DEFAULT 0,
+  Clicks INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  Score INTEGER DEFAULT 0,
+  ScoreIn INTEGER DEFAULT 0,
+  CasePrice VARCHAR(50),
+  CaseQty INTEGER DEFAULT 0
+);
+CREATE TABLE Site_CaseCategory (
+  pk_Category INTEGER PRIMARY KEY AUTOINCREMENT,
+  Name VARCHAR(50),
+  CategoryText VARCHAR(50),
+  Counts INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  IndexID INTEGER DEFAULT 0,
+  Visible YESNO DEFAULT 0
+);
+CREATE TABLE Site_CaseImages (
+  pk_CaseImages INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Case INTEGER DEFAULT 0,
+  FilePath VARCHAR(200),
+  FileName VARCHAR(100),
+  FileType VARCHAR(50),
+  Description VARCHAR(200),
+  FileSize INTEGER DEFAULT 0,
+  CreateDate DATETIME,
+  SortID INTEGER DEFAULT 0,
+  fk_Category INTEGER DEFAULT 0,
+  IsMain YESNO DEFAULT 0
+);
+CREATE TABLE Site_CasePrice (
+  pk_Price INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Case INTEGER DEFAULT 0,
+  Name VARCHAR(50),
+  Price DOUBLE DEFAULT 0,
+  Description VARCHAR(200),
+  IsMain YESNO DEFAULT 0
+);
+CREATE TABLE Site_Comment (
+  pk_Comment INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_ID INTEGER DEFAULT 0,
+  Category INTEGER DEFAULT 0,
+  Name VARCHAR(50),
+  Mail VARCHAR(100),
+  Website VARCHAR(200),
+  Comment TEXT,
+  Issue YESNO DEFAULT 0,
+  CreateDate DATETIME,
+  IPAddress VARCHAR(50),
+  Topic VARCHAR(100),
+  Content TEXT,
+  Clicks INTEGER DEFAULT 0
+);
+CREATE TABLE Site_Content (
+  pk_Content INTEGER PRIMARY KEY AUTOINCREMENT,
+  Title VARCHAR(200),
+  Contents TEXT,
+  Tag VARCHAR(100),
+  CreateDate DATETIME,
+  Modified DATETIME,
+  Issue YESNO DEFAULT 0,
+  IsModule YESNO DEFAULT 0
+);
+CREATE TABLE Site_ContentImages (
+  pk_ContentImages INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Content INTEGER DEFAULT 0,
+  FilePath VARCHAR(200),
+  FileName VARCHAR(100),
+  FileType VARCHAR(50),
+  Description VARCHAR(200),
+  FileSize INTEGER DEFAULT 0,
+  CreateDate DATETIME,
+  SortID INTEGER DEFAULT 0,
+  fk_Category INTEGER DEFAULT 0,
+  IsMain YESNO DEFAULT 0
+);
+CREATE TABLE Site_Feed (
+  pk_Feed INTEGER PRIMARY KEY AUTOINCREMENT,
+  RssFileName VARCHAR(50),
+  RssVersion VARCHAR(10),
+  RssTitle VARCHAR(50),
+  RssLink VARCHAR(50),
+  RssDescription VARCHAR(200),
+  IsMain YESNO DEFAULT 0,
+  fk_Category INTEGER DEFAULT 0
+);
+CREATE TABLE Site_Info (
+  pk_SiteInfo INTEGER PRIMARY KEY AUTOINCREMENT,
+  IndexID INTEGER DEFAULT 0,
+  SiteName VARCHAR(100),
+  SiteTitle VARCHAR(250),
+  SiteKeyword VARCHAR(250),
+  SiteDescription VARCHAR(250),
+  SiteUrl VARCHAR(100),
+  SiteLogo VARCHAR(100),
+  SiteCopyRight TEXT
+);
+CREATE TABLE Site_Link (
+  pk_Link INTEGER PRIMARY KEY AUTOINCREMENT,
+  LinkType INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  LinkText VARCHAR(50),
+  LinkUrl VARCHAR(200),
+  CreateBy VARCHAR(50),
+  CreateDate DATETIME,
+  ImagePath VARCHAR(100),
+  Visible YESNO DEFAULT 0
+);
+CREATE TABLE Site_Log (
+  pk_Log INTEGER PRIMARY KEY AUTOINCREMENT,
+  LogIP VARCHAR(50),
+  LogTime DATETIME,
+  LogPath VARCHAR(255)
+);
+CREATE TABLE Site_Menu (
+  pk_Menu INTEGER PRIMARY KEY AUTOINCREMENT,
+  ParentID INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  MenuName VARCHAR(50),
+  MenuUrl VARCHAR(200),
+  MenuIcon VARCHAR(50),
+  Issue YESNO DEFAULT 0,
+  Type INTEGER DEFAULT 0,
+  Category INTEGER DEFAULT 0
+);
+CREATE TABLE Site_Notice (
+  pk_Notice INTEGER PRIMARY KEY AUTOINCREMENT,
+  NoticeType INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  NoticeTitle VARCHAR(200),
+  NoticeContent TEXT,
+  CreateBy VARCHAR(50),
+  CreateDate DATETIME,
+  UpdateBy VARCHAR(50),
+  UpdateDate DATETIME,
+  Issue YESNO DEFAULT 0
+);
+CREATE TABLE Site_NoticeImages (
+  pk_NoticeImages INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Notice INTEGER DEFAULT 0,
+  FilePath VARCHAR(200),
+  FileName VARCHAR(100),
+  FileType VARCHAR(50),
+  Description VARCHAR(200),
+  FileSize INTEGER DEFAULT 0,
+  CreateDate DATETIME,
+  SortID INTEGER DEFAULT 0,
+  fk_Category INTEGER DEFAULT 0,
+  IsMain YESNO DEFAULT 0
+);
+CREATE TABLE Site_Operate (
+  pk_Operate INTEGER PRIMARY KEY AUTOINCREMENT,
+  IndexID INTEGER DEFAULT 0,
+  IsSiteOpen YESNO DEFAULT 0,
+  ClosedInfo VARCHAR(250),
+  AllowComment YESNO DEFAULT 0,
+  ShowPageSize INTEGER DEFAULT 0,
+  SiteLogoPath VARCHAR(100),
+  ArticleImagePath VARCHAR(100),
+  ProductImagePath VARCHAR(100),
+  ADImagePath VARCHAR(100),
+  ImgSize_S_W INTEGER DEFAULT 0,
+  ImgSize_S_H INTEGER DEFAULT 0,
+  ImgSize_M_W INTEGER DEFAULT 0,
+  ImgSize_M_H INTEGER DEFAULT 0,
+  SiteTheme VARCHAR(100),
+  WM_Text VARCHAR(200),
+  WM_Font VARCHAR(50),
+  WM_FontSize INTEGER DEFAULT 0,
+  WM_Bottom INTEGER DEFAULT 0,
+  WM_Right INTEGER DEFAULT 0,
+  WM_Alpha INTEGER DEFAULT 0,
+  WM_Red INTEGER DEFAULT 0,
+  WM_Green INTEGER DEFAULT 0,
+  WM_Blue INTEGER DEFAULT 0,
+  WM_Show_W INTEGER DEFAULT 0,
+  WM_Show_H INTEGER DEFAULT 0,
+  WM_IsShow YESNO DEFAULT 0,
+  WM_Mode YESNO DEFAULT 0,
+  WM_ImagePath VARCHAR(200),
+  SiteCounter YESNO DEFAULT 0,
+  SiteFlow INTEGER DEFAULT 0,
+  WM_Rotate INTEGER DEFAULT 0,
+  WM_Size INTEGER DEFAULT 0,
+  UrlExtension VARCHAR(10)
+);
+CREATE TABLE Site_Product (
+  pk_Product INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Category INTEGER DEFAULT 0,
+  ProductNumber VARCHAR(50),
+  ProductName VARCHAR(100),
+  Location VARCHAR(50),
+  Description1 TEXT,
+  Description2 VARCHAR(200),
+  Description3 VARCHAR(200),
+  CreateDate DATETIME,
+  Modified DATETIME,
+  CreateUserID INTEGER DEFAULT 0,
+  CreateUserName VARCHAR(20),
+  Issue YESNO DEFAULT 0,
+  Comment YESNO DEFAULT 0,
+  Clicks INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  Score INTEGER DEFAULT 0,
+  ScoreIn INTEGER DEFAULT 0,
+  ProductPrice VARCHAR(50),
+  ProductQty INTEGER DEFAULT 0,
+  SpecialPrice VARCHAR(50),
+  Freight VARCHAR(50)
+);
+CREATE TABLE Site_ProductCategory (
+  pk_Category INTEGER PRIMARY KEY AUTOINCREMENT,
+  Name VARCHAR(50),
+  CategoryText VARCHAR(50),
+  Counts INTEGER DEFAULT 0,
+  SortID INTEGER DEFAULT 0,
+  IndexID INTEGER DEFAULT 0,
+  Visible YESNO DEFAULT 0,
+  ParentID INTEGER DEFAULT 0
+);
+CREATE TABLE Site_ProductImages (
+  pk_ProductImages INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Product INTEGER DEFAULT 0,
+  FilePath VARCHAR(200),
+  FileName VARCHAR(100),
+  FileType VARCHAR(50),
+  Description VARCHAR(200),
+  FileSize INTEGER DEFAULT 0,
+  CreateDate DATETIME,
+  SortID INTEGER DEFAULT 0,
+  fk_Category INTEGER DEFAULT 0,
+  IsMain YESNO DEFAULT 0
+);
+CREATE TABLE Site_ProductPrice (
+  pk_Price INTEGER PRIMARY KEY AUTOINCREMENT,
+  fk_Product INTEGER DEFAULT 0,
+  Price DOUBLE DEFAULT 0,
+  IsMain YESNO DEFAULT 0
+);
+CREATE TABLE Site_Recruit (
+  pk_Recruit INTEGER PRIMARY KEY AUTOINCREMENT,
+  SortID INTEGER DEFAULT 0,
+  RenShu INTEGER DEFAULT 0,
+  ZhiWei VARCHAR(50),
+  DiDian VARCHAR(50),
+  XueLi VARCHAR(50),
+  XingBie VARCHAR(50),
+  ZhuanYe VARCHAR(50),
+  DaiYu VARCHAR(50),
+  JingYan VARCHAR(50),
+  JieZhi DATETIME,
+  JuTi TEXT,
+  Issue YESNO DEFAULT 0,
+  CreateBy VARCHAR(50),
+  CreateDate DATETIME
+);
+CREATE TABLE Site_Service (
+  pk_Service INTEGER PRIMARY KEY AUTOINCREMENT,
+  SevName VARCHAR(255),
+  SevTitle VARCHAR(255),
+  SevID VARCHAR(255),
+  SevSite VARCHAR(255),
+  SevLogo VARCHAR(255),
+  IndexID INTEGER DEFAULT 0,
+  Visible YESNO DEFAULT 0,
+  StartTime VARCHAR(255),
+  EndTime VARCHAR(255),
+  Remark VARCHAR(255)
+);
+
+INSERT INTO Site_Info (IndexID, SiteName, SiteTitle, SiteKeyword, SiteDescription, SiteUrl, SiteLogo, SiteCopyRight)
+  VALUES (1, 'My Site', 'Welcome', 'site', 'A site', 'http://localhost/', 'logo.gif', 'Copyright');
+INSERT INTO Site_Operate (IndexID, IsSiteOpen, ClosedInfo, AllowComment, ShowPageSize, SiteTheme, UrlExtension)
+  VALUES (1, -1, '', -1, 10, 'Default', 'aspx');
