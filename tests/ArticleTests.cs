@@ -113,7 +113,7 @@ namespace SolneLia.Web.Site.Tests
         [Fact]
         public void Menus_are_added_read_by_id_and_url_edited_sorted_and_deleted_with_direct_children()
         {
-            Assert.Equal("Home/home.aspx|News/news.aspx/3|2/4|-/-/Leaf", Site.Run(() =>
+            Assert.Equal("Home/home.aspx|News/news.aspx/3|6/8|-/-/Leaf", Site.Run(() =>
             {
                 Menu menu = new Menu { MenuName = "Home", MenuUrl = "home.aspx", MenuIcon = "i", Issue = true };
                 int root = menu.InsertData();
@@ -127,6 +127,7 @@ namespace SolneLia.Web.Site.Tests
                 Menu edited = new Menu();
                 edited.GetData(root);
                 string updated = edited.MenuName + "/" + edited.MenuUrl + "/" + edited.SortID;
+                edited.SetSortID(root, 7);
                 edited.UpMove(root);
                 edited.GetData(root);
                 string moved = edited.SortID.ToString();
