@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 command -v fastcgi-mono-server4 >/dev/null && command -v nginx >/dev/null ||
-    apt-get install -y mono-complete mono-fastcgi-server4 nginx-light
+    { apt-get update && apt-get install -y mono-complete mono-fastcgi-server4 nginx-light; }
 dotnet build SolneLia.Web.Site.csproj
 mkdir -p site/bin
 cp bin/Debug/net48/SolneLia.Web.Site.dll /usr/lib/mono/4.5/Mono.Data.Sqlite.dll site/bin/

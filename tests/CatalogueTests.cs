@@ -25,6 +25,19 @@ namespace SolneLia.Web.Site.Tests
             return new ProductCategory { Name = name, CategoryText = name, ParentID = parent, Visible = true }.InsertData();
         }
 
+        // Products and cases share their click and sort members: one click, SortID 3 moved up, then down.
+        static string ClickAndMove(dynamic item, int id)
+        {
+            item.ClicksCount(id);
+            item.SetSortID(id, 3);
+            item.UpMove(id);
+            item.GetData(id);
+            string moved = item.Clicks + "/" + item.SortID;
+            item.DownMove(id);
+            item.GetData(id);
+            return moved + "/" + item.SortID;
+        }
+
         static string Rows(DataSet ds, string column)
         {
             return string.Join(",", ds.Tables[0].Rows.Cast<DataRow>().Select(r => r[column].ToString()));
@@ -46,17 +59,11 @@ namespace SolneLia.Web.Site.Tests
                 Product edited = new Product();
                 edited.GetData(id);
                 string published = Rows(edited.GetDS(3), "ProductName");
-                edited.ClicksCount(id);
-                edited.SetSortID(id, 3);
-                edited.UpMove(id);
-                edited.GetData(id);
-                string moved = edited.Clicks + "/" + edited.SortID;
-                edited.DownMove(id);
-                edited.GetData(id);
+                string moved = ClickAndMove(edited, id);
                 edited.DeleteData(id);
                 Product deleted = new Product();
                 deleted.GetData(id);
-                return added + "|" + edited.ProductName + "/" + edited.ProductQty + "|" + published + "|" + moved + "/" + edited.SortID + "|" + deleted.ProductName;
+                return added + "|" + edited.ProductName + "/" + edited.ProductQty + "|" + published + "|" + moved + "|" + deleted.ProductName;
             }));
         }
 
@@ -142,17 +149,11 @@ namespace SolneLia.Web.Site.Tests
                 Case list = new Case { fk_Category = 3, CaseName = "apple" };
                 string page = string.Join(",", list.GetDataSet(1, 10, "bad key", "DESC").Tables[0].Rows.Cast<DataRow>().Select(r => r["CaseName"] + ":" + r["RowCounts"]));
                 string published = Rows(edited.GetDS(3), "CaseName").Split(',')[0];
-                edited.ClicksCount(id);
-                edited.SetSortID(id, 3);
-                edited.UpMove(id);
-                edited.GetData(id);
-                string moved = edited.Clicks + "/" + edited.SortID;
-                edited.DownMove(id);
-                edited.GetData(id);
+                string moved = ClickAndMove(edited, id);
                 edited.DeleteData(id);
                 Case deleted = new Case();
                 deleted.GetData(id);
-                return added + "|" + edited.CaseName + "/" + edited.CaseQty + "|" + page + "|" + published + "|" + moved + "/" + edited.SortID + "|" + deleted.CaseName;
+                return added + "|" + edited.CaseName + "/" + edited.CaseQty + "|" + page + "|" + published + "|" + moved + "|" + deleted.CaseName;
             }));
         }
 
