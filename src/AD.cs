@@ -308,11 +308,10 @@ namespace SolneLia.Web.Site
 				myCommand.Parameters["@Visible"].Value = this._Visible;
 				myCommand.Parameters.Add(new OleDbParameter("@Link", OleDbType.VarChar,250));
 				myCommand.Parameters["@Link"].Value = this._Link;
-				// The key is built from the current ADType, e.g. type 3 gives "SolneLia_SiteAD_3".
-				// It is cleared before the insert runs, so it is cleared even if the insert then
-				// fails.
-				String.RemoveCache("SolneLia_SiteAD_"+_ADType);
 				myCommand.ExecuteNonQuery();
+				// The key is built from the current ADType, e.g. type 3 gives "SolneLia_SiteAD_3".
+				// It is cleared once the row is stored, so no other request caches the old list again.
+				String.RemoveCache("SolneLia_SiteAD_"+_ADType);
 				// Reuses the open connection right after the insert so that @@identity reads the
 				// key just created; this must stay before Close.
 				myCommand.CommandText="select @@identity";
@@ -356,10 +355,12 @@ namespace SolneLia.Web.Site
 				myCommand.Parameters["@ImageWidth"].Value = this._ImageWidth;
 				myCommand.Parameters.Add(new OleDbParameter("@ImageHeight", OleDbType.Integer));
 				myCommand.Parameters["@ImageHeight"].Value = this._ImageHeight;
-				// Only the entry for the ADType now held by this object is cleared, and this
-				// happens before the update runs.
-				String.RemoveCache("SolneLia_SiteAD_"+_ADType);
+				// The stored ADType is read first, so an ad moved to another type leaves both lists.
+				AD stored = new AD();
+				stored.GetData(id.ToString());
 				myCommand.ExecuteNonQuery();
+				String.RemoveCache("SolneLia_SiteAD_"+stored.ADType);
+				String.RemoveCache("SolneLia_SiteAD_"+_ADType);
 			}
 			finally
 			{
@@ -374,8 +375,10 @@ namespace SolneLia.Web.Site
 		/// <param name="id">pk_AD</param>
 		public void DeleteData(int id)
 		{
-			// Unlike InsertData and UpdateData, this clears no cached entry.
+			// The row is read first for its ADType, whose cached list is cleared after the delete.
+			GetData(id.ToString());
 			Sql.SqlQuery("delete from Site_AD where pk_AD="+id+"");
+			String.RemoveCache("SolneLia_SiteAD_"+_ADType);
 		}
 		#endregion
 	}

@@ -587,7 +587,7 @@ namespace SolneLia.Web.Site
         #region New For Store
         /// <summary>
         /// Adds one to the stored click count of case id. GetData runs first on its own connection
-        /// to read the current value.
+        /// and loads the row into this instance.
         /// </summary>
         public void ClicksCount(int id)
         {
@@ -596,15 +596,13 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "update " + "Site_Case" + " set " + "Clicks" + "=@Clicks" + " where " + "pk_Case" + "=@pk_Case";
+                string sql = "update " + "Site_Case" + " set " + "Clicks" + "=Clicks+1" + " where " + "pk_Case" + "=@pk_Case";
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 // GetData replaces every field of this instance with the stored row, discarding
                 // unsaved edits. If id has no row, _Clicks keeps its old value and the update
                 // matches nothing.
                 GetData(id);
-                myCommand.Parameters.Add(new OleDbParameter("@Clicks", OleDbType.Integer));
-                myCommand.Parameters["@Clicks"].Value = _Clicks + 1;
                 myCommand.Parameters.Add(new OleDbParameter("@pk_Case", OleDbType.Integer));
                 myCommand.Parameters["@pk_Case"].Value = id;
                 myCommand.ExecuteNonQuery();
@@ -702,9 +700,9 @@ namespace SolneLia.Web.Site
             score = pro.Score;
             scoreIn = pro.ScoreIn;
             int averageScore;            
-            if (scoreIn != 0)
+            if (pro.ScoreIn != 0)
             {
-                averageScore = score / scoreIn;
+                averageScore = pro.Score / pro.ScoreIn;
             }
             else
             {
@@ -724,20 +722,16 @@ namespace SolneLia.Web.Site
             OleDbConnection connect = new OleDbConnection(Connection.ConnString());
             try
             {
-                Case pro = new Case();
-                // The current totals are read before the update, on a separate connection.
-                pro.GetData(id);
                 connect.Open();
 
-                string sql = "update " + "Site_Case" + " set " + "Score" + "=@Score" + "," +
-                    "ScoreIn" + "=@ScoreIn" +                     
+                // The database adds to its own totals, so no vote made at the same time is lost.
+                string sql = "update " + "Site_Case" + " set " + "Score" + "=Score+@Score" + "," +
+                    "ScoreIn" + "=ScoreIn+1" +                     
                     " where " + "pk_Case" + "=" + id;
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@Score", OleDbType.Integer));
-                myCommand.Parameters["@Score"].Value = pro.Score + score;
-                myCommand.Parameters.Add(new OleDbParameter("@ScoreIn", OleDbType.Integer));
-                myCommand.Parameters["@ScoreIn"].Value = pro.ScoreIn + 1;
+                myCommand.Parameters["@Score"].Value = score;
                 myCommand.ExecuteNonQuery();
             }
             finally

@@ -391,9 +391,7 @@ namespace SolneLia.Web.Site
 
                 // Create the parameters
                 Cmd2.Parameters.Add(new System.Data.OleDb.OleDbParameter("@IsMain", System.Data.OleDb.OleDbType.Boolean));
-                // The row takes the current IsMain property, so it must be true beforehand; with
-                // false no picture of the case stays main.
-                Cmd2.Parameters["@IsMain"].Value = _IsMain;
+                Cmd2.Parameters["@IsMain"].Value = true;
 
                 // Execute the statement
                 Cmd2.ExecuteNonQuery();

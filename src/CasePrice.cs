@@ -257,9 +257,7 @@ namespace SolneLia.Web.Site
 
                 // Create the parameters
                 Cmd2.Parameters.Add(new System.Data.OleDb.OleDbParameter("@IsMain", System.Data.OleDb.OleDbType.Boolean));
-                // The row receives the current IsMain property, not a fixed True. The property
-                // must be true beforehand; with false the case ends with no main price.
-                Cmd2.Parameters["@IsMain"].Value = _IsMain;
+                Cmd2.Parameters["@IsMain"].Value = true;
 
                 // Execute the statement
                 Cmd2.ExecuteNonQuery();

@@ -211,14 +211,12 @@ namespace SolneLia.Web.Site
             try
             {
                 cn.Open();
-                string sql = "update Site_Comment set Clicks=@Clicks where pk_Comment=@pk_Comment";
+                string sql = "update Site_Comment set Clicks=Clicks+1 where pk_Comment=@pk_Comment";
                 System.Data.OleDb.OleDbCommand command = new System.Data.OleDb.OleDbCommand(sql, cn);
-                // GetData must run before the Clicks value is bound, because it reloads all of
-                // this object's fields from the row on its own connection. This replaces whatever
-                // the caller had set. For example, a stored Clicks of 7 is written back as 8.
+                // GetData reloads all of this object's fields from the row on its own connection.
+                // This replaces whatever the caller had set. The database adds one to the stored
+                // count, so a stored Clicks of 7 becomes 8.
                 GetData(id);
-                command.Parameters.Add(new System.Data.OleDb.OleDbParameter("@Clicks", System.Data.OleDb.OleDbType.Integer));
-                command.Parameters["@Clicks"].Value = this._Clicks + 1;
                 command.Parameters.Add(new System.Data.OleDb.OleDbParameter("@pk_Comment", System.Data.OleDb.OleDbType.Integer));
                 command.Parameters["@pk_Comment"].Value = id;
                 command.ExecuteNonQuery();

@@ -220,6 +220,8 @@ namespace SolneLia.Web.Site
 				cmd.Parameters.Add(new OleDbParameter("@SiteCopyRight",OleDbType.VarChar,-1));
 				cmd.Parameters["@SiteCopyRight"].Value=_SiteCopyRight;
 
+				// The cache takes the new settings only once a row holds them.
+				if (cmd.ExecuteNonQuery() == 0) return;
 				// Other pages read these cache keys, so the names must stay in step with them.
 				// SiteUrl is not cached.
 				HttpRuntime.Cache["SolneLia_SiteName"] = _SiteName;
@@ -229,8 +231,6 @@ namespace SolneLia.Web.Site
                 HttpRuntime.Cache["SolneLia_SiteCopyRight"] = _SiteCopyRight;
 
 				HttpRuntime.Cache["SolneLia_SiteLogo"] = _SiteLogo;
-				
-				cmd.ExecuteNonQuery();
 			}
 			finally
 			{

@@ -225,10 +225,10 @@ namespace SolneLia.Web.Site
                 myCmd.Parameters["@Issue"].Value = this._Issue;
                 myCmd.Parameters.Add(new OleDbParameter("@IsModule", OleDbType.Boolean));
                 myCmd.Parameters["@IsModule"].Value = this._IsModule;
-				// The cache entry is removed before the insert runs, so it is gone even if the
-				// insert then throws.
-				String.RemoveCache("SolneLia_Contact");
                 myCmd.ExecuteNonQuery();
+				// The cache entry is removed once the row is stored, so no other request caches the
+				// old box again.
+				String.RemoveCache("SolneLia_Contact");
                 myCmd.CommandText = "select @@identity";
                 return Convert.ToInt32(myCmd.ExecuteScalar());
             }
@@ -258,10 +258,9 @@ namespace SolneLia.Web.Site
                 myCmd.Parameters["@Modified"].Value = DateTime.Now;
                 myCmd.Parameters.Add(new OleDbParameter("@Issue", OleDbType.Boolean));
                 myCmd.Parameters["@Issue"].Value = this._Issue;
-				// As in InsertData, the cache entry is removed before the statement runs, whether
-				// or not the update then succeeds.
-				String.RemoveCache("SolneLia_Contact");
                 myCmd.ExecuteNonQuery();
+				// As in InsertData, the cache entry is removed once the statement has run.
+				String.RemoveCache("SolneLia_Contact");
             }
             finally
             {
@@ -274,6 +273,7 @@ namespace SolneLia.Web.Site
             // Neither delete overload removes the Site_ContentImages rows whose fk_Content points
             // at this article.
             SolneLia.Web.Site.Sql.SqlQueryDS("delete from Site_Content where pk_Content=" + id);
+            String.RemoveCache("SolneLia_Contact");
         }
 
         /// <summary>
@@ -290,6 +290,7 @@ namespace SolneLia.Web.Site
                 myCmd.Parameters.Add(new OleDbParameter("@Tag", OleDbType.VarChar, 100));
                 myCmd.Parameters["@Tag"].Value = tag;
                 myCmd.ExecuteNonQuery();
+                String.RemoveCache("SolneLia_Contact");
             }
             finally
             {

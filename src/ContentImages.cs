@@ -357,8 +357,7 @@ namespace SolneLia.Web.Site
         }
 
         /// <summary>
-        /// Clears IsMain on every image of fkID, then sets row id to this instance's IsMain. With
-        /// IsMain false, the content ends up with no main image. The two updates are separate
+        /// Clears IsMain on every image of fkID, then sets it on row id. The two updates are separate
         /// statements, so if the second fails the first stays applied. Nothing here checks that id
         /// belongs to fkID.
         /// </summary>
@@ -372,7 +371,7 @@ namespace SolneLia.Web.Site
                 myCmd.ExecuteNonQuery();
                 OleDbCommand myCmd1 = new OleDbCommand("update Site_ContentImages set IsMain=@IsMain where pk_ContentImages=" + id, Conn);
                 myCmd1.Parameters.Add(new OleDbParameter("@IsMain", OleDbType.Boolean));
-                myCmd1.Parameters["@IsMain"].Value = this._IsMain;
+                myCmd1.Parameters["@IsMain"].Value = true;
                 myCmd1.ExecuteNonQuery();
             }
             finally

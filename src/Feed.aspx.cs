@@ -214,7 +214,8 @@ namespace SolneLia.Web.Site
 		public void DeleteData(int id)
 		{
 			// The row must be read before it is deleted, because the file name to remove comes
-			// from it.
+			// from it. The name is emptied first, so a missing row names no other feed's file.
+			_RssFileName = "";
 			GetData(id);
 		
 			Sql.SqlQuery("delete from Site_Feed where pk_Feed=" + id);

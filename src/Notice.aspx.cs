@@ -12,8 +12,8 @@ namespace SolneLia.Web.Site
 {
 	#region Notice
 	/// <summary>
-	/// Holds one Site_Notice row. InsertData and UpdateData drop the cached notices under the key
-	/// "SolneLia_Notice", so the key string must stay the same in both methods.
+	/// Holds one Site_Notice row. InsertData, UpdateData and DeleteData drop the cached notices under
+	/// the key "SolneLia_Notice", so the key string must stay the same in these methods.
 	/// </summary>
 	public class Notice
 	{
@@ -149,12 +149,11 @@ namespace SolneLia.Web.Site
 				Cmd.Parameters.Add(new OleDbParameter("@Issue",OleDbType.Boolean));
 				Cmd.Parameters["@Issue"].Value = _Issue;
 				
-				//清除公告缓存
-				HttpRuntime.Cache.Remove("SolneLia_Notice");
-
 				// @@identity is read on the same connection right after the insert, which is what
 				// makes it return the new pk_Notice.
 				Cmd.ExecuteNonQuery();
+				//清除公告缓存
+				HttpRuntime.Cache.Remove("SolneLia_Notice");
 				Cmd.CommandText = "select @@identity";
 				return Convert.ToInt32(Cmd.ExecuteScalar());
 			}
@@ -190,10 +189,9 @@ namespace SolneLia.Web.Site
 				Cmd.Parameters.Add(new OleDbParameter("@Issue",OleDbType.Boolean));
 				Cmd.Parameters["@Issue"].Value = _Issue;
 
+				Cmd.ExecuteNonQuery();
 				//清除公告缓存
 				HttpRuntime.Cache.Remove("SolneLia_Notice");
-
-				Cmd.ExecuteNonQuery();
 			}
 			finally
 			{
@@ -229,6 +227,8 @@ namespace SolneLia.Web.Site
 		public void DeleteData(int id)
 		{
 			Sql.SqlQuery("delete from Site_Notice where pk_Notice=" + id);
+			//清除公告缓存
+			HttpRuntime.Cache.Remove("SolneLia_Notice");
 		}
 
 	}

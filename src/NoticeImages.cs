@@ -388,9 +388,7 @@ namespace SolneLia.Web.Site
         }
 
         /// <summary>
-        /// Makes image id the main image of notice fkID, using the current IsMain property as the
-        /// new flag. Set it to true first; false leaves the notice with no main image. Nothing
-        /// checks that id belongs to fkID.
+        /// Makes image id the main image of notice fkID. Nothing checks that id belongs to fkID.
         /// </summary>
         public void SetMain(int fkID,int id)
         {
@@ -414,7 +412,7 @@ namespace SolneLia.Web.Site
                     " where " + "pk_NoticeImages" + "=" + id;
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);                
                 myCommand.Parameters.Add(new OleDbParameter("@IsMain", OleDbType.Boolean));
-                myCommand.Parameters["@IsMain"].Value = _IsMain;
+                myCommand.Parameters["@IsMain"].Value = true;
                 myCommand.ExecuteNonQuery();
             }
             finally

@@ -418,13 +418,12 @@ namespace SolneLia.Web.Site
                 Command.Parameters["@SiteFlow"].Value = _SiteFlow;
                 Command.Parameters.Add(new OleDbParameter("@UrlExtension", OleDbType.VarChar, 10));
                 Command.Parameters["@UrlExtension"].Value = _UrlExtension;
-                // Both cache changes happen before ExecuteNonQuery runs. The URL extension is
+                Command.ExecuteNonQuery();
+                // Both cache changes happen once the update has run. The URL extension is
                 // written straight into HttpRuntime.Cache under "SolneLia_UrlExtension". The
                 // counter entry is passed to String.RemoveCache.
                 HttpRuntime.Cache["SolneLia_UrlExtension"] = _UrlExtension;
                 String.RemoveCache("SolneLia_SiteCounter");
-
-                Command.ExecuteNonQuery();
 			}
 			finally
 			{
@@ -537,11 +536,10 @@ namespace SolneLia.Web.Site
                 OleDbCommand Command = new OleDbCommand(strSql, Conn);
                 Command.Parameters.Add(new OleDbParameter("@SiteTheme", OleDbType.VarChar, 100));
                 Command.Parameters["@SiteTheme"].Value = siteTheme;
-                // The "SolneLia_SiteTheme" entry is passed to String.RemoveCache before
-                // the update runs.
-                String.RemoveCache("SolneLia_SiteTheme");
-
                 Command.ExecuteNonQuery();
+                // The "SolneLia_SiteTheme" entry is passed to String.RemoveCache once the
+                // update has run.
+                String.RemoveCache("SolneLia_SiteTheme");
             }
             finally
             {

@@ -519,18 +519,14 @@ namespace SolneLia.Web.Site
 			try
 			{
 				cn.Open();
-				string sql="update Site_Product set Clicks=@Clicks where pk_Product=@pk_Product";
+				string sql="update Site_Product set Clicks=Clicks+1 where pk_Product=@pk_Product";
 				OleDbCommand cmd=new OleDbCommand(sql,cn);
 
 				// GetData reloads every field of this instance from the stored row. Any values set
 				// on the instance before this call are overwritten.
 				GetData(id);
 
-				cmd.Parameters.Add(new OleDbParameter("@Clicks",OleDbType.Integer));
-				// The new count comes from the value just read. For example, Clicks 41 is written
-				// back as 42.
-				cmd.Parameters["@Clicks"].Value=_Clicks+1;
-				
+				// The database adds one to the stored count. For example, Clicks 41 becomes 42.
 				cmd.Parameters.Add(new OleDbParameter("@pk_Product",OleDbType.Integer));
 				cmd.Parameters["@pk_Product"].Value=id;
 
@@ -646,11 +642,11 @@ namespace SolneLia.Web.Site
 			scoreIn = product.ScoreIn;
 			int s;
 			// Zero raters gives 0, which avoids dividing by zero.
-			if (scoreIn != 0)
+			if (product.ScoreIn != 0)
 			{
 				// This is integer division, so the result is rounded down. For example, a total of
 				// 14 from 3 raters gives 4.
-				s = score / scoreIn;
+				s = product.Score / product.ScoreIn;
 			}
 			else
 			{
@@ -667,20 +663,14 @@ namespace SolneLia.Web.Site
 			OleDbConnection cn = new OleDbConnection(Connection.ConnString());
 			try
 			{
-				Product product = new Product();
-				product.GetData(id);
-
 				cn.Open();
-				string sql = "update Site_Product set Score=@Score,ScoreIn=@ScoreIn where pk_Product=" + id + "";
+				string sql = "update Site_Product set Score=Score+@Score,ScoreIn=ScoreIn+1 where pk_Product=" + id + "";
 				OleDbCommand cmd = new OleDbCommand(sql, cn);
 
 				cmd.Parameters.Add(new OleDbParameter("@Score", OleDbType.Integer));
 				// Adds one rating to the running total and the rater count. For example, a total
 				// of 14 with 3 raters and a rating of 5 becomes 19 with 4 raters.
-				cmd.Parameters["@Score"].Value = product.Score + score;
-
-				cmd.Parameters.Add(new OleDbParameter("@ScoreIn", OleDbType.Integer));
-				cmd.Parameters["@ScoreIn"].Value = product.ScoreIn + 1;
+				cmd.Parameters["@Score"].Value = score;
 
 				cmd.ExecuteNonQuery();
 			}

@@ -136,9 +136,8 @@ namespace SolneLia.Web.Site
                 }
                 //把字符串里的"|" 去掉
                 string[] arrStr = str.Split('|');
-                // Input with more than five fields throws IndexOutOfRangeException. Missing
-                // trailing fields stay "".
-                for (int i = 0; i < arrStr.Length; i++)
+                // Fields past the fifth are dropped. Missing trailing fields stay "".
+                for (int i = 0; i < arrStr.Length && i < arrSevName.Length; i++)
                 {
                     arrSevName[i] = arrStr[i];
                 }

@@ -564,10 +564,10 @@ namespace SolneLia.Web.Site
             int result;
             // An article with no votes, or one that is not found, averages 0 and avoids a division
             // by zero.
-            if (scoreIn != 0)
+            if (articleInfo.ScoreIn != 0)
             {
                 // Integer division truncates. A total of 17 from 4 votes averages 4, not 4.25.
-                result = score / scoreIn;
+                result = articleInfo.Score / articleInfo.ScoreIn;
             }
             else
             {
@@ -586,19 +586,13 @@ namespace SolneLia.Web.Site
             OleDbConnection Conn = new OleDbConnection(Connection.ConnString());
             try
             {
-                Article articleInfo = new Article();
-                // The current total and count are read on their own connection before this one
-                // opens, so two connections are briefly in use.
-                articleInfo.GetData(id);
                 Conn.Open();
-                string SqlCmd = "update Site_Article set Score=@Score,ScoreIn=@ScoreIn where pk_Article=" + id + "";
+                string SqlCmd = "update Site_Article set Score=Score+@Score,ScoreIn=ScoreIn+1 where pk_Article=" + id + "";
                 OleDbCommand myCommand = new OleDbCommand(SqlCmd, Conn);
                 myCommand.Parameters.Add(new OleDbParameter("@Score", OleDbType.Integer));
                 // A new vote adds its value to the total and one to the count. A total of 17 over
                 // 4 votes plus a vote of 5 becomes 22 over 5, which averages 4.
-                myCommand.Parameters["@Score"].Value = articleInfo.Score + score;
-                myCommand.Parameters.Add(new OleDbParameter("@ScoreIn", OleDbType.Integer));
-                myCommand.Parameters["@ScoreIn"].Value = articleInfo.ScoreIn + 1;
+                myCommand.Parameters["@Score"].Value = score;
                 myCommand.ExecuteNonQuery();
             }
             finally

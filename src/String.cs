@@ -58,7 +58,7 @@ namespace SolneLia.Web.Site
       //格式化URL
         public static string GetUrlExtension(string url)
         {
-         string parrent = @"http://([\w-]+\.)+[\w-]+(/[\w-\./?%=]*)?";
+         string parrent = @"https?://([\w-]+\.)+[\w-]+(/[\w-\./?%=]*)?";
          Regex reg = new Regex(parrent);
          Match m = reg.Match(url);
          if (m.Success)
@@ -220,7 +220,7 @@ namespace SolneLia.Web.Site
             {
               for (int i = 0; i < _dt_Notice.Rows.Count; i++)
               {
-                _sbNotice.Append("marqueeContent[" + i + "]=\"<a href='#'>" + _dt_Notice.Rows[i]["NoticeTitle"].ToString() + "</a>\";");
+                _sbNotice.Append("marqueeContent[" + i + "]=\"<a href='#'>" + HttpUtility.JavaScriptStringEncode(_dt_Notice.Rows[i]["NoticeTitle"].ToString()) + "</a>\";");
               }
             }
             _sbNotice.Append("</script>");

@@ -348,13 +348,12 @@ public class ArticleImages {
 			comm1.ExecuteNonQuery();
 
 
-			// This writes the IsMain property, so the caller sets it to true first. If it is
-			// false, the article is left with no main picture. The same happens if this second
-			// statement fails after the first one ran.
+			// If this second statement fails after the first one ran, the article is left with
+			// no main picture.
 			string q2="update Site_ArticleImages set IsMain=@IsMain where pk_ArticleImages="+id;
 			OleDbCommand comm2 = new OleDbCommand(q2,conn);
 			comm2.Parameters.Add(new OleDbParameter("@IsMain", OleDbType.Boolean));
-			comm2.Parameters["@IsMain"].Value = _IsMain;						
+			comm2.Parameters["@IsMain"].Value = true;						
 			comm2.ExecuteNonQuery();		
 			
 		

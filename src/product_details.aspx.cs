@@ -346,13 +346,11 @@ public class ProductImages {
 			comm1.ExecuteNonQuery();
 
 
-			// The value comes from the IsMain property, so callers set it to true first. If it is
-			// false, or if this statement fails after the first one, the product has no main
-			// picture.
+			// If this statement fails after the first one, the product has no main picture.
 			string q2="update Site_ProductImages set IsMain=@IsMain where pk_ProductImages="+id;
 			OleDbCommand comm2 = new OleDbCommand(q2,conn);
 			comm2.Parameters.Add(new OleDbParameter("@IsMain", OleDbType.Boolean));
-			comm2.Parameters["@IsMain"].Value = _IsMain;						
+			comm2.Parameters["@IsMain"].Value = true;						
 			comm2.ExecuteNonQuery();		
 
         }

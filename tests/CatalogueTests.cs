@@ -176,7 +176,6 @@ namespace SolneLia.Web.Site.Tests
                 read.UpdateData(small);
                 read.GetData(small);
                 string edited = read.Name + "/" + read.Price + "/" + read.IsMain;
-                read.IsMain = true;
                 read.SetMain(@case, small);
                 read.GetData(small);
                 string main = Case.GetFirstPrice(@case.ToString()) + "/" + read.IsMain;

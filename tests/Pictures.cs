@@ -30,7 +30,6 @@ namespace SolneLia.Web.Site.Tests
             a.SetSortID(idA, 2);
             a.SetSortID(idB, 1);
             string none = main();
-            a.IsMain = true;
             a.SetMain(5, idA);
             a.SetMain(5, idB);
             DataSet others = a.GetDS("5");

@@ -131,7 +131,7 @@ namespace SolneLia.Web.Site.Tests
         [Fact]
         public void Notices_are_added_read_edited_sorted_and_deleted_and_the_marquee_follows()
         {
-            Assert.Equal("Open/1|True/True|Closed/4|0", Site.Run(() =>
+            Assert.Equal("Open/1|True/True|Closed \"now\"/4|0", Site.Run(() =>
             {
                 Notice notice = new Notice { NoticeType = 1, NoticeTitle = "Open", NoticeContent = "c", CreateBy = "me", Issue = true };
                 int id = notice.InsertData();
@@ -139,11 +139,11 @@ namespace SolneLia.Web.Site.Tests
                 Notice read = new Notice();
                 read.GetData(id);
                 string added = read.NoticeTitle + "/" + read.NoticeType;
-                read.NoticeTitle = "Closed";
+                read.NoticeTitle = "Closed \"now\"";
                 read.UpdateBy = "you";
                 read.UpdateData(id);
                 read.SetSortID(id, 4);
-                string marquees = marquee.Contains(">Open<") + "/" + String.GetNotice().Contains(">Closed<");
+                string marquees = marquee.Contains(">Open<") + "/" + String.GetNotice().Contains("=\"<a href='#'>Closed \\\"now\\\"</a>\";");
                 Notice edited = new Notice();
                 edited.GetData(id);
                 edited.DeleteData(id);
@@ -160,7 +160,7 @@ namespace SolneLia.Web.Site.Tests
         [Fact]
         public void Ads_are_added_read_by_type_and_id_edited_and_deleted_and_the_ad_block_follows()
         {
-            Assert.Equal("Sale/Sale/True|True/True|0", Site.Run(() =>
+            Assert.Equal("Sale/Sale/True|True/True|False/0", Site.Run(() =>
             {
                 AD ad = new AD { ADType = 3, ADTitle = "Sale", ADDescription = "d", ImagePath = "s.gif", ImageType = "gif", Visible = true, Link = "l" };
                 int id = ad.InsertData();
@@ -173,7 +173,7 @@ namespace SolneLia.Web.Site.Tests
                 byId.UpdateData(id);
                 string blocks = block.Contains("alt='Sale'") + "/" + String.GetAD("3").Contains("alt='Offer'");
                 ad.DeleteData(id);
-                return read + "|" + blocks + "|" + Count("Site_AD");
+                return read + "|" + blocks + "|" + String.GetAD("3").Contains("alt='Offer'") + "/" + Count("Site_AD");
             }));
         }
 
@@ -346,9 +346,10 @@ namespace SolneLia.Web.Site.Tests
         [Fact]
         public void Url_extension_rewrites_relative_links_only()
         {
-            Assert.Equal("about.aspx/http://example.com/A.aspx|news/", Site.Run(() =>
+            Assert.Equal("about.aspx/http://example.com/A.aspx/https://example.com/A.aspx|news/", Site.Run(() =>
             {
-                string withExtension = String.GetUrlExtension("About.aspx") + "/" + String.GetUrlExtension("http://example.com/A.aspx");
+                string withExtension = String.GetUrlExtension("About.aspx") + "/" + String.GetUrlExtension("http://example.com/A.aspx")
+                    + "/" + String.GetUrlExtension("https://example.com/A.aspx");
                 Sql.SqlQuery("update Site_Operate set UrlExtension=''");
                 String.RemoveCache("SolneLia_UrlExtension");
                 return withExtension + "|" + String.GetUrlExtension("News.aspx");
