@@ -218,7 +218,7 @@ namespace SolneLia.Web.Site
                 // PageSize 10 skips 20 rows. Page 1 skips 0, and page 0 or below gives a negative
                 // start.
                 CurrentPageIndex = PageSize * (CurrentPageIndex - 1);
-                OleDbDataAdapter myCommand = new OleDbDataAdapter();
+                OleDbDataAdapter myAdapter = new OleDbDataAdapter();
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select *,");
                 // Every returned row carries the total count of matching articles, so a pager can
@@ -230,11 +230,11 @@ namespace SolneLia.Web.Site
                 OleDbCommand cmd = new OleDbCommand(strSql.ToString(), Conn);
                 cmd.Parameters.AddWithValue("@fk_Category", this._fk_Category);
                 cmd.Parameters.AddWithValue("@Title", this._Title);
-                myCommand.SelectCommand = cmd;
+                myAdapter.SelectCommand = cmd;
                 // The table inside the DataSet is named "1". The full result is read and only
                 // PageSize rows from the start offset are kept. Fill opens and closes the
                 // connection itself, because it is never opened here.
-                myCommand.Fill(ds, CurrentPageIndex, PageSize, "1");
+                myAdapter.Fill(ds, CurrentPageIndex, PageSize, "1");
             }
             finally
             {

@@ -122,10 +122,10 @@ public class ArticleImages {
 			conn.Open();
 			string sql="select * from Site_ArticleImages where IsMain=False and fk_Article=@fk_Article order by SortID desc";
 		
-			OleDbDataAdapter myCommand = new OleDbDataAdapter(sql,conn);                             
-			myCommand.SelectCommand.Parameters.Add(new OleDbParameter("@fk_Article", OleDbType.Integer));
-			myCommand.SelectCommand.Parameters["@fk_Article"].Value = sID;
-            myCommand.Fill(ds,"Site_ArticleImages");
+			OleDbDataAdapter myAdapter = new OleDbDataAdapter(sql,conn);                             
+			myAdapter.SelectCommand.Parameters.Add(new OleDbParameter("@fk_Article", OleDbType.Integer));
+			myAdapter.SelectCommand.Parameters["@fk_Article"].Value = sID;
+            myAdapter.Fill(ds,"Site_ArticleImages");
 		}
 		catch
 		{

@@ -333,9 +333,9 @@ namespace SolneLia.Web.Site
             try
             {
                 connect.Open();
-                string sql_1 = "select top 1 * from " + "Site_CasePrice" + " where " + "fk_Case"
+                string sql = "select top 1 * from " + "Site_CasePrice" + " where " + "fk_Case"
                     + "=@fk_Case" + " order by " + "IsMain" + " asc";
-                OleDbCommand myCommand = new OleDbCommand(sql_1, connect);
+                OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@fk_Case", OleDbType.Integer));
                 myCommand.Parameters["@fk_Case"].Value = fid;
                 OleDbDataReader myReader = myCommand.ExecuteReader();
@@ -695,14 +695,14 @@ namespace SolneLia.Web.Site
         /// </summary>
         public static int GetScore(int id)
         {
-            Case pro = new Case();
-            pro.GetData(id);
-            score = pro.Score;
-            scoreIn = pro.ScoreIn;
+            Case caseInfo = new Case();
+            caseInfo.GetData(id);
+            score = caseInfo.Score;
+            scoreIn = caseInfo.ScoreIn;
             int averageScore;            
-            if (pro.ScoreIn != 0)
+            if (caseInfo.ScoreIn != 0)
             {
-                averageScore = pro.Score / pro.ScoreIn;
+                averageScore = caseInfo.Score / caseInfo.ScoreIn;
             }
             else
             {

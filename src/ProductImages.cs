@@ -121,10 +121,10 @@ public class ProductImages {
 			conn.Open();
 			string sql="select * from Site_ProductImages where IsMain=False and fk_Product=@fk_Product order by SortID desc";
 		
-			OleDbDataAdapter myCommand = new OleDbDataAdapter(sql,conn);                             
-			myCommand.SelectCommand.Parameters.Add(new OleDbParameter("@fk_Product", OleDbType.Integer));
-			myCommand.SelectCommand.Parameters["@fk_Product"].Value = sID;
-            myCommand.Fill(ds,"Site_ProductImages");
+			OleDbDataAdapter myAdapter = new OleDbDataAdapter(sql,conn);                             
+			myAdapter.SelectCommand.Parameters.Add(new OleDbParameter("@fk_Product", OleDbType.Integer));
+			myAdapter.SelectCommand.Parameters["@fk_Product"].Value = sID;
+            myAdapter.Fill(ds,"Site_ProductImages");
 		}
 		catch
 		{

@@ -58,8 +58,8 @@ namespace SolneLia.Web.Site
       //格式化URL
         public static string GetUrlExtension(string url)
         {
-         string parrent = @"https?://([\w-]+\.)+[\w-]+(/[\w-\./?%=]*)?";
-         Regex reg = new Regex(parrent);
+         string pattern = @"https?://([\w-]+\.)+[\w-]+(/[\w-\./?%=]*)?";
+         Regex reg = new Regex(pattern);
          Match m = reg.Match(url);
          if (m.Success)
          {
