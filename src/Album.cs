@@ -1,7 +1,6 @@
 using System;
 using System.Data.OleDb;
 
-using SolneLia.Web.Site;
 /// <summary>
 /// 相簿
 /// </summary>
@@ -248,7 +247,7 @@ namespace SolneLia.Web.Site
         public void DeleteData(int id)
         {
             // Only the database row is removed; nothing here deletes the file at FilePath.
-            SolneLia.Web.Site.Sql.SqlQuery("delete from Site_Album where pk_Album=" + id);
+            Sql.SqlQuery("delete from Site_Album where pk_Album=" + id);
         }
     }
 }

@@ -212,8 +212,7 @@ namespace SolneLia.Web.Site
         public void DeleteData(int id)
         {
             // Deleting an id that does not exist removes no rows.
-            string sqlStr = "delete from Site_AlbumCategory where pk_Category=" + id;
-            Sql.SqlQuery(sqlStr);
+            Sql.SqlQuery("delete from Site_AlbumCategory where pk_Category=" + id);
         }
 
     }

@@ -198,11 +198,10 @@ namespace SolneLia.Web.Site
 		/// </summary>
 		public static void UpdateCounts()
 		{
-			DataTable dt = new DataTable();
 			// Walks every category in key order and overwrites its Counts with a fresh count of
 			// its articles, so stale totals are corrected whatever changed them. Each category
 			// costs one count query plus one update on its own connection.
-			dt = Sql.SqlQueryDS("select * from Site_ArticleCategory order by pk_Category").Tables[0];
+			DataTable dt = Sql.SqlQueryDS("select * from Site_ArticleCategory order by pk_Category").Tables[0];
 			int iCategoryId = 0;
 			for (int i=0;i<dt.Rows.Count;i++)
 			{

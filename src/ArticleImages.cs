@@ -370,8 +370,7 @@ public class ArticleImages {
 	public void DeleteData(int id)  
 	{
 		// The statement removes only the database row.
-		string sql="delete from Site_ArticleImages where pk_ArticleImages="+id;
-		Sql.SqlQuery(sql);
+		Sql.SqlQuery("delete from Site_ArticleImages where pk_ArticleImages="+id);
 		
 	}
 	

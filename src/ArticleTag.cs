@@ -143,8 +143,7 @@ namespace SolneLia.Web.Site
         public void DeleteData(int id)
         {
             // Deleting an id that does not exist removes no rows.
-            string sqlStr = "delete from Site_ArticleTag where pk_Tag=" + id;
-            Sql.SqlQuery(sqlStr);
+            Sql.SqlQuery("delete from Site_ArticleTag where pk_Tag=" + id);
         }
 
     }

@@ -222,7 +222,7 @@ namespace SolneLia.Web.Site
         {
             // Rows in other tables that refer to this category through fk_Category are not touched
             // here.
-            SolneLia.Web.Site.Sql.SqlQuery("delete from Site_CaseCategory where pk_Category=" + id);
+            Sql.SqlQuery("delete from Site_CaseCategory where pk_Category=" + id);
         }
         /// <summary>
         /// 用來排序

@@ -11,9 +11,7 @@ namespace SolneLia.Web.Site
         public static string ConnString()
         {
             // 创建连接字符串
-            string str = ConfigurationManager.AppSettings["Connection"] + HttpContext.Current.Server.MapPath("~/") + ConfigurationManager.AppSettings["SiteDB"];
-
-            return str;
+            return ConfigurationManager.AppSettings["Connection"] + HttpContext.Current.Server.MapPath("~/") + ConfigurationManager.AppSettings["SiteDB"];
         }
 
     }

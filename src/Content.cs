@@ -272,7 +272,7 @@ namespace SolneLia.Web.Site
         {
             // Neither delete overload removes the Site_ContentImages rows whose fk_Content points
             // at this content page.
-            SolneLia.Web.Site.Sql.SqlQueryDS("delete from Site_Content where pk_Content=" + id);
+            Sql.SqlQueryDS("delete from Site_Content where pk_Content=" + id);
             String.RemoveCache("SolneLia_Contact");
         }
 

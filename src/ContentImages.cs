@@ -386,7 +386,7 @@ namespace SolneLia.Web.Site
         /// </summary>
         public void DeleteData(int id)
         {
-            SolneLia.Web.Site.Sql.SqlQuery("delete from Site_ContentImages where pk_ContentImages=" + id);
+            Sql.SqlQuery("delete from Site_ContentImages where pk_ContentImages=" + id);
         }
 
         /// <summary>

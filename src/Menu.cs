@@ -125,7 +125,7 @@ namespace SolneLia.Web.Site
                 OleDbCommand myCommand = new OleDbCommand(SqlCmd, Conn);
                 myCommand.Parameters.Add(new OleDbParameter("@MenuUrl", OleDbType.VarChar, 200));
                 // A null path is sent as an empty string so the parameter always carries a value.
-                myCommand.Parameters["@MenuUrl"].Value = (object)sPath ?? "";
+                myCommand.Parameters["@MenuUrl"].Value = sPath ?? "";
                 OleDbDataReader myReader = myCommand.ExecuteReader();
                 // Only the first matching row is read when several entries share a MenuUrl.
                 if (myReader.Read())

@@ -364,8 +364,7 @@ public class ProductImages {
 	public void DeleteData(int id)  
 	{
 		// Deletes only the database row.
-		string sql="delete from Site_ProductImages where pk_ProductImages="+id;
-		Sql.SqlQuery(sql);
+		Sql.SqlQuery("delete from Site_ProductImages where pk_ProductImages="+id);
 		
 	}
 	

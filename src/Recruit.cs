@@ -403,8 +403,7 @@ namespace SolneLia.Web.Site
         public void DeleteData(int id)
         {
             // Deleting an id that does not exist removes no rows.
-            string sqlStr = "delete from Site_Recruit where pk_Recruit=" + id;
-            Sql.SqlQuery(sqlStr);
+            Sql.SqlQuery("delete from Site_Recruit where pk_Recruit=" + id);
         }
 
     }

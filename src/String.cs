@@ -36,7 +36,7 @@ namespace SolneLia.Web.Site
           // with "/" and then collapsing slashes gives "/" + "/" + "JS/" = "//JS/" → "/JS/", and
           // "/app/JS/" under a virtual directory. This needs HttpContext.Current, so it only works
           // during a request.
-          path = HttpContext.Current.Request.ApplicationPath.ToString() + "/" + path;
+          path = HttpContext.Current.Request.ApplicationPath + "/" + path;
             // "///" is replaced before "//", so a leading "/" in path is also absorbed: "/" + "/"
             // + "/JS" = "///JS" → "/JS".
             path = path.Replace("///", "/").Replace("//", "/");
