@@ -333,8 +333,7 @@ namespace SolneLia.Web.Site
             try
             {
                 connect.Open();
-                string sql = "select top 1 * from " + "Site_CasePrice" + " where " + "fk_Case"
-                    + "=@fk_Case" + " order by " + "IsMain" + " asc";
+                string sql = "select top 1 * from Site_CasePrice where fk_Case=@fk_Case order by IsMain asc";
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@fk_Case", OleDbType.Integer));
                 myCommand.Parameters["@fk_Case"].Value = fid;
@@ -366,7 +365,7 @@ namespace SolneLia.Web.Site
             try
             {
                 connect.Open();
-                string sql = "select * from " + "Site_Case" + " where Issue=True and fk_Category="+ id +" order by SortID desc";
+                string sql = "select * from Site_Case where Issue=True and fk_Category="+ id +" order by SortID desc";
                 OleDbDataAdapter myAdapter = new OleDbDataAdapter(sql, connect);
                 myAdapter.Fill(myDataSet, "Site_Case");
             }
@@ -393,7 +392,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "select * from " + "Site_Case" + " where " + "pk_Case" + "=@pk_Case";
+                string sql = "select * from Site_Case where pk_Case=@pk_Case";
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@pk_Case", OleDbType.Integer));
                 myCommand.Parameters["@pk_Case"].Value = id;
@@ -442,38 +441,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "insert into " + "Site_Case" + "(" +
-                    "fk_Category" + "," +
-                    "CaseName" + "," + 
-                    "Location" + "," +
-                    "Description1" + "," +
-                    "Description2" + "," +
-                    "Description3" + "," +
-                    "CreateDate"  + "," +                    
-                    "CreateUserID" + "," +
-                    "CreateUserName" + "," +
-                    "Issue" + "," +
-                    "Comment" + "," +
-                    "Score" + "," +
-                    "ScoreIn" + "," +
-                    "CasePrice" + "," +
-                    "CaseQty" + ")" +
-                    " values (" +
-                    "@fk_Category" + "," +                    
-                    "@CaseName" + "," +
-                    "@Location" + "," +
-                    "@Description1" + "," +
-                    "@Description2" + "," +
-                    "@Description3" + "," +
-                    "@CreateDate" + "," +                    
-                    "@CreateUserID" + "," +
-                    "@CreateUserName" + "," +
-                    "@Issue" + "," +
-                    "@Comment" + "," +
-                    "@Score" + "," +
-                    "@ScoreIn" + "," +
-                    "@CasePrice" + "," +
-                    "@CaseQty" + ")";
+                string sql = "insert into Site_Case(fk_Category,CaseName,Location,Description1,Description2,Description3,CreateDate,CreateUserID,CreateUserName,Issue,Comment,Score,ScoreIn,CasePrice,CaseQty) values (@fk_Category,@CaseName,@Location,@Description1,@Description2,@Description3,@CreateDate,@CreateUserID,@CreateUserName,@Issue,@Comment,@Score,@ScoreIn,@CasePrice,@CaseQty)";
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);                
                 myCommand.Parameters.Add(new OleDbParameter("@fk_Category", OleDbType.Integer));
@@ -532,19 +500,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "update " + "Site_Case" + " set " +                
-                    "fk_Category" + "=@fk_Category" + "," +
-                    "CaseName" + "=@CaseName" + "," +
-                    "Location" + "=@Location" + "," +
-                    "Description1" + "=@Description1" + "," +
-                    "Description2" + "=@Description2" + "," +
-                    "Description3" + "=@Description3" + "," +
-                    "Modified" + "=@Modified" + "," +                    
-                    "Issue" + "=@Issue" + "," +
-                    "Comment" + "=@Comment" + "," +
-                    "CasePrice" + "=@CasePrice" + "," +
-                    "CaseQty" + "=@CaseQty" +
-                    " where " + "pk_Case" + "=" + id;
+                string sql = "update Site_Case set fk_Category=@fk_Category,CaseName=@CaseName,Location=@Location,Description1=@Description1,Description2=@Description2,Description3=@Description3,Modified=@Modified,Issue=@Issue,Comment=@Comment,CasePrice=@CasePrice,CaseQty=@CaseQty where pk_Case=" + id;
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 
@@ -581,7 +537,7 @@ namespace SolneLia.Web.Site
         public void DeleteData(int id)
         {            
             // id is an int, so only digits reach the SQL text.
-            Sql.SqlQuery("delete from " + "Site_Case" + " where " + "pk_Case" + "=" + id);            
+            Sql.SqlQuery("delete from Site_Case where pk_Case=" + id);            
         }
                 
         #region New For Store
@@ -596,7 +552,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "update " + "Site_Case" + " set " + "Clicks" + "=Clicks+1" + " where " + "pk_Case" + "=@pk_Case";
+                string sql = "update Site_Case set Clicks=Clicks+1 where pk_Case=@pk_Case";
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 // GetData replaces every field of this instance with the stored row, discarding
@@ -620,9 +576,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "update " + "Site_Case" + " set " +
-                    "SortID" + "=@SortID" +
-                    " where " + "pk_Case" + "=" + id;
+                string sql = "update Site_Case set SortID=@SortID where pk_Case=" + id;
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@SortID", OleDbType.Integer));
@@ -647,9 +601,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
                 
-                string sql = "update " + "Site_Case" + " set " +
-                    "SortID" + "=@SortID" +
-                    " where " + "pk_Case" + "=" + id;
+                string sql = "update Site_Case set SortID=@SortID where pk_Case=" + id;
                 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 GetData(id);
@@ -673,9 +625,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "update " + "Site_Case" + " set " +
-                    "SortID" + "=@SortID" +
-                    " where " + "pk_Case" + "=" + id;
+                string sql = "update Site_Case set SortID=@SortID where pk_Case=" + id;
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 GetData(id);
@@ -725,9 +675,7 @@ namespace SolneLia.Web.Site
                 connect.Open();
 
                 // The database adds to its own totals, so no vote made at the same time is lost.
-                string sql = "update " + "Site_Case" + " set " + "Score" + "=Score+@Score" + "," +
-                    "ScoreIn" + "=ScoreIn+1" +                     
-                    " where " + "pk_Case" + "=" + id;
+                string sql = "update Site_Case set Score=Score+@Score,ScoreIn=ScoreIn+1 where pk_Case=" + id;
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@Score", OleDbType.Integer));

@@ -165,7 +165,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "select * from " + "Site_NoticeImages" + " where IsMain=False and " + "fk_Notice" + "=@fk_Notice" + " order by " + "SortID" + " desc";                
+                string sql = "select * from Site_NoticeImages where IsMain=False and fk_Notice=@fk_Notice order by SortID desc";                
 
                 OleDbDataAdapter myAdapter = new OleDbDataAdapter(sql, connect);
                 myAdapter.SelectCommand.Parameters.Add(new OleDbParameter("@fk_Notice", OleDbType.Integer));
@@ -198,7 +198,7 @@ namespace SolneLia.Web.Site
                 // the caller.
                 connect.Open();
 
-                string sql = "select * from " + "Site_NoticeImages" + " where IsMain=True and " + "fk_Notice" + "=@fk_Notice";
+                string sql = "select * from Site_NoticeImages where IsMain=True and fk_Notice=@fk_Notice";
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@fk_Notice", OleDbType.Integer));
                 myCommand.Parameters["@fk_Notice"].Value = sID;
@@ -230,8 +230,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "select * from " + "Site_NoticeImages" + " where " + "fk_Notice" + "=@fk_Notice" +
-                    " order by " + "SortID" + " asc";
+                string sql = "select * from Site_NoticeImages where fk_Notice=@fk_Notice order by SortID asc";
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@fk_Notice", OleDbType.Integer));
                 myCommand.Parameters["@fk_Notice"].Value = fkID;
@@ -278,7 +277,7 @@ namespace SolneLia.Web.Site
                 connect.Open();
 
                 // id is an int, so only digits reach the SQL text.
-                string sql = "select * from " + "Site_NoticeImages" + " where " + "pk_NoticeImages" + "=" + id;
+                string sql = "select * from Site_NoticeImages where pk_NoticeImages=" + id;
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 OleDbDataReader myReader = myCommand.ExecuteReader();
                 if (myReader.Read())
@@ -312,24 +311,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "insert into " + "Site_NoticeImages" + "(" +
-                    "fk_Notice" + "," +
-                    "FilePath" + "," +
-                    "FileName" + "," +
-                    "FileType" + "," +
-                    "Description" + "," +
-                    "FileSize" + "," +
-                    "CreateDate" + "," +
-                    "fk_Category" + ")" +
-                    " values (" +
-                    "@fk_Notice" + "," +
-                    "@FilePath" + "," +
-                    "@FileName" + "," +
-                    "@FileType" + "," +
-                    "@Description" + "," +
-                    "@FileSize" + "," +
-                    "@CreateDate" + "," +
-                    "@fk_Category" + ")";
+                string sql = "insert into Site_NoticeImages(fk_Notice,FilePath,FileName,FileType,Description,FileSize,CreateDate,fk_Category) values (@fk_Notice,@FilePath,@FileName,@FileType,@Description,@FileSize,@CreateDate,@fk_Category)";
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@fk_Notice", OleDbType.Integer));
@@ -372,9 +354,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "update " + "Site_NoticeImages" + " set " +
-                    "Description" + "=@Description" +
-                    " where " + "pk_NoticeImages" + "=" + id;
+                string sql = "update Site_NoticeImages set Description=@Description where pk_NoticeImages=" + id;
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@Description", OleDbType.VarChar, 200));
@@ -399,17 +379,13 @@ namespace SolneLia.Web.Site
 
                 // Clearing every flag of the notice first keeps at most one main image. Running
                 // this after the second update would clear the image just chosen.
-                string sql_1 = "update " + "Site_NoticeImages" + " set " +
-                    "IsMain" + "=False" +
-                    " where " + "fk_Notice" + "=" + fkID;
+                string sql_1 = "update Site_NoticeImages set IsMain=False where fk_Notice=" + fkID;
                 OleDbCommand myCommand_1 = new OleDbCommand(sql_1, connect);
                 myCommand_1.ExecuteNonQuery();
 
                 // The two updates run as separate statements. If this one fails, the notice is
                 // left with no main image.
-                string sql = "update " + "Site_NoticeImages" + " set " +
-                    "IsMain" + "=@IsMain" +
-                    " where " + "pk_NoticeImages" + "=" + id;
+                string sql = "update Site_NoticeImages set IsMain=@IsMain where pk_NoticeImages=" + id;
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);                
                 myCommand.Parameters.Add(new OleDbParameter("@IsMain", OleDbType.Boolean));
                 myCommand.Parameters["@IsMain"].Value = true;
@@ -423,7 +399,7 @@ namespace SolneLia.Web.Site
 
         public void DeleteData(int id)
         {             
-            Sql.SqlQuery("delete from " + "Site_NoticeImages" + " where " + "pk_NoticeImages" + "=" + id);           
+            Sql.SqlQuery("delete from Site_NoticeImages where pk_NoticeImages=" + id);           
         }
 
         /// <summary>
@@ -437,9 +413,7 @@ namespace SolneLia.Web.Site
             {
                 connect.Open();
 
-                string sql = "update " + "Site_NoticeImages" + " set " +
-                    "SortID" + "=@SortID" +
-                    " where " + "pk_NoticeImages" + "=" + id;
+                string sql = "update Site_NoticeImages set SortID=@SortID where pk_NoticeImages=" + id;
 
                 OleDbCommand myCommand = new OleDbCommand(sql, connect);
                 myCommand.Parameters.Add(new OleDbParameter("@SortID", OleDbType.Integer));
