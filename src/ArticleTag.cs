@@ -71,8 +71,8 @@ namespace SolneLia.Web.Site
                 // stays at pk_Tag 0 and Name null.
                 if (rdr.Read())
                 {
-                    _pk_Tag = Convert.ToInt32(rdr["pk_Tag"].ToString());                    			
-   			_Name = rdr["Name"].ToString();                    			                    			                                
+                    _pk_Tag = Convert.ToInt32(rdr["pk_Tag"].ToString());
+                    _Name = rdr["Name"].ToString();
                 }
             }
             finally

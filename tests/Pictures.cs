@@ -4,8 +4,8 @@ using System.Data;
 namespace SolneLia.Web.Site.Tests
 {
     /// <summary>
-    /// The picture job (7, 11, 15, 20, 22) run through one of the picture classes, which share
-    /// their members but no type.
+    /// The picture job run through one of the picture classes, which share their members but no
+    /// type.
     /// </summary>
     static class Pictures
     {
